@@ -198,6 +198,9 @@ namespace cspRemoteSignBrowser
         {
             mouseHook.UnHook();
             keyboardHook.UnHook();
+            // Under mono, NotifyIcon(components) does not join the container, so the form's
+            // Dispose would leave the tray icon to a finalizer that crashes at exit.
+            notifyIcon1.Dispose();
         }
 
         /// <summary>
