@@ -54,6 +54,8 @@ namespace cspRemoteSignBrowser.Tests
         [Fact]
         public void TrayMenuChecksTheSavedMonitorAndMovesTheWindowToTheChosenOne()
         {
+            // In this process, as the program joins it; its pipe server stays behind, and the
+            // programs that the other tests start take the pipe's name over.
             SettingsInt.WebSignMonitorNumber = 2;
             MainView view = null;
             var shown = new ManualResetEventSlim();
