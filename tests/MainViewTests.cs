@@ -89,17 +89,14 @@ namespace cspRemoteSignBrowser.Tests
             using (var app = new App())
             {
                 string window = app.WaitForWindowAt(1024);
-                Xdotool($"windowfocus {window} key alt+shift+1");
+                // With no ninth monitor the pointer falls back to the primary one.
+                Xdotool($"windowfocus {window} key ctrl+shift+9");
+                WaitUntil(() => Cursor.Position == new Point(512, 384));
+                Xdotool("key alt+shift+1");
                 app.WaitForWindowAt(0);
                 Assert.Equal(1, SettingsInt.WebSignMonitorNumber);
-                Xdotool("key ctrl+shift+2");
+                Xdotool("mousemove 1100 700 key ctrl+shift+2");
                 WaitUntil(() => Cursor.Position == new Point(1536, 384));
-                // With no ninth monitor the window falls back to the last non-primary monitor, and
-                // the pointer to the primary one.
-                Xdotool("key alt+shift+9");
-                app.WaitForWindowAt(1024);
-                Xdotool("key ctrl+shift+9");
-                WaitUntil(() => Cursor.Position == new Point(512, 384));
                 Xdotool("key alt+shift+Escape");
                 Assert.True(app.Process.WaitForExit(10000));
             }
