@@ -55,7 +55,7 @@ namespace cspRemoteSignBrowser
                 switch (dto.Command)
                 {
                     case RemoteSignPipeCommand.Reload:
-                        webManager.Reload();
+                        webManager?.Reload();
                         break;
                     case RemoteSignPipeCommand.Close:
                         this.Close();
@@ -205,9 +205,9 @@ namespace cspRemoteSignBrowser
 
         /// <summary>
         /// The blocked zone is the window's width, with its height stretched 1000 px above and
-        /// below. A point inside it is pushed out to the nearest edge on one axis while the other
+        /// below. A point inside it is pushed just past the nearest edge on one axis while the other
         /// coordinate keeps its previous value. Example: left=1920, right=3840, next.X=1930 gives
-        /// leftDistance 10, so X becomes 1920. Returns true only when the pointer was moved;
+        /// leftDistance 10, so X becomes 1919. Returns true only when the pointer was moved;
         /// returns false before any screen is chosen.
         /// </summary>
         bool HandleMouseChanged(System.Drawing.Point previous, System.Drawing.Point next)
@@ -238,11 +238,11 @@ namespace cspRemoteSignBrowser
 
                 if (minX < minY)
                 {
-                    Cursor.Position = new Point(minX == leftDistance ? left : right, previous.Y);
+                    Cursor.Position = new Point(minX == leftDistance ? left - 1 : right + 1, previous.Y);
                 }
                 else
                 {
-                    Cursor.Position = new Point(previous.X, minY == topDistance ? top : bottom);
+                    Cursor.Position = new Point(previous.X, minY == topDistance ? top - 1 : bottom + 1);
                 }
                 return true;
             }

@@ -103,16 +103,16 @@ namespace cspRemoteSignBrowser.Tests
         }
 
         [Fact]
-        public void PointerMovedIntoTheWindowIsPushedToTheNearestEdge()
+        public void PointerMovedIntoTheWindowIsPushedPastTheNearestEdge()
         {
             SettingsInt.WebSignMonitorNumber = 2;
             using (var app = new App())
             {
                 app.WaitForWindowAt(1024);
                 Xdotool("mousemove 1030 200");
-                WaitUntil(() => Cursor.Position.X == 1024);
+                WaitUntil(() => Cursor.Position.X == 1023);
                 Xdotool("mousemove 1800 200");
-                WaitUntil(() => Cursor.Position.X == 1024 + 800);
+                WaitUntil(() => Cursor.Position.X == 1024 + 800 + 1);
             }
         }
 
