@@ -67,7 +67,7 @@ namespace cspRemoteSignBrowser
         void InitializeHooks()
         {
             mouseHook = new ConvenientLib.Hooks.MouseHook(HandleMouseChanged);
-            keyboardHook = new ConvenientLib.Hooks.KeyboardHook(handleKeyChanged);
+            keyboardHook = new ConvenientLib.Hooks.KeyboardHook(HandleKeyChanged);
         }
         void InitializeMonitor()
         {
@@ -143,7 +143,7 @@ namespace cspRemoteSignBrowser
         /// the pointer, and Alt+Shift+Esc closes. Returning true reports the key as handled; every
         /// other key returns false.
         /// </summary>
-        bool handleKeyChanged(Keys key, bool keyDown)
+        bool HandleKeyChanged(Keys key, bool keyDown)
         {
             bool isNumberKey = key >= Keys.D1 && key <= Keys.D9;
             if (IsAltShiftPressed)
