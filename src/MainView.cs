@@ -79,7 +79,7 @@ namespace cspRemoteSignBrowser
             // The window is placed only once it is shown, because maximizing onto a screen needs a
             // live window.
             this.Shown += (s, e) => { LocateMonitor(SettingsInt.WebSignMonitorNumber - 1); };
-            this.FormClosing += Form1_FormClosing;
+            this.FormClosing += MainView_FormClosing;
         }
 
 
@@ -194,7 +194,7 @@ namespace cspRemoteSignBrowser
             monitorManager.SaveLocate(index);
         }
 
-        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+        private void MainView_FormClosing(object sender, FormClosingEventArgs e)
         {
             mouseHook.UnHook();
             keyboardHook.UnHook();
