@@ -210,7 +210,7 @@ namespace cspRemoteSignBrowser
         /// leftDistance 10, so X becomes 1919. Returns true only when the pointer was moved;
         /// returns false before any screen is chosen.
         /// </summary>
-        bool HandleMouseChanged(System.Drawing.Point previous, System.Drawing.Point next)
+        bool HandleMouseChanged(Point previous, Point next)
         {
             if (selectedScreen == null)
             {
